@@ -180,11 +180,10 @@ namespace System.Data.OleDb
     /// </summary>
     public class OleDbCommandBuilder
     {
-        private readonly SQLiteCommandBuilder _Inner;
-
         public OleDbCommandBuilder(OleDbDataAdapter adapter)
         {
-            _Inner = new SQLiteCommandBuilder(adapter.Inner);
+            // The SQLite builder hooks itself onto the adapter, which then keeps it alive.
+            new SQLiteCommandBuilder(adapter.Inner);
         }
     }
 }
