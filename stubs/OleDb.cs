@@ -129,7 +129,7 @@ namespace System.Data.OleDb
             set
             {
                 _Transaction = value;
-                _Inner.Transaction = value == null ? null : value.Inner;
+                _Inner.Transaction = value.Inner;
             }
         }
 
