@@ -64,7 +64,7 @@ namespace DatabaseLayer {
             }
             else
             {//初始化
-                this.MyConnection = new OleDbConnection();
+                this.MyConnection = new OleDbConnection(this.ConnectionString);
                 this.MyConnection.Open();//连接数据库
             }
         }
@@ -195,8 +195,12 @@ namespace DatabaseLayer {
             MyDataAdapter.Fill(MyDataSet, strTableName);
 
 
-            // The row must exist; Find returns null otherwise.
+            // Find returns null when no row has the key, and that is reported as an error.
             DataRow MyRow = MyDataSet.Tables[strTableName].Rows.Find(strColumnValue);
+            if (MyRow == null)
+            {
+                throw new KeyNotFoundException("No row of " + strTableName + " has " + strColumnKey + " " + strColumnValue);
+            }
             //设置查找列的值
             MyRow[strColumnName] = strValue;
             // The command builder writes the UPDATE from the key column, so only this changed row
@@ -273,9 +277,13 @@ namespace DatabaseLayer {
             DataSet MySet = new DataSet();
             MyAdapter.MissingSchemaAction = MissingSchemaAction.AddWithKey;
             MyAdapter.Fill(MySet, strTableName);
-            // Same rule as GetDataColum: strColumnKey must be the primary key and the row must
-            // exist.
+            // Same rule as GetDataColum: strColumnKey must be the primary key; as in UpdateColum, a
+            // key that no row has is an error.
             DataRow MyRow = MySet.Tables[strTableName].Rows.Find(strColumnValue);
+            if (MyRow == null)
+            {
+                throw new KeyNotFoundException("No row of " + strTableName + " has " + strColumnKey + " " + strColumnValue);
+            }
             //对每列赋值       
             for (int i = 0; i < columns.Length; i++)
             {
@@ -302,8 +310,12 @@ namespace DatabaseLayer {
             MyAdapter.MissingSchemaAction = MissingSchemaAction.AddWithKey;
             MyAdapter.Fill(MySet, strTableName);
             DataRow MyRow = MySet.Tables[strTableName].Rows.Find(strColumnValue);
-            // Delete only marks the row; the Update below sends the DELETE.
-            MyRow.Delete();
+            // Delete only marks the row; the Update below sends the DELETE. A key that no row has
+            // leaves nothing to delete.
+            if (MyRow != null)
+            {
+                MyRow.Delete();
+            }
             MyAdapter.Update(MySet, strTableName);
             this.Close();
         }
