@@ -20,7 +20,7 @@ namespace DatabaseLayer {
         /// The constructor replaces this with its argument, which is used as the Data Source, so it
         /// must be a file path and not a full connection string.
         /// </summary>
-        private string datapatch = "db/global.asa";
+        private string dataPath = "db/global.asa";
         /// <summary>
         /// 构造函数
         /// </summary>
@@ -31,7 +31,7 @@ namespace DatabaseLayer {
             // shows up at the first query.
             try
             {
-                datapatch = ConnectionString;
+                dataPath = ConnectionString;
                 this.MyConnection = new OleDbConnection(this.ConnectionString);
                 this.MyConnection.Open();
             }
@@ -45,9 +45,9 @@ namespace DatabaseLayer {
         {
             get
             {
-                // Rebuilt on each read from datapatch, always with the ACE 12.0 OLE DB provider.
+                // Rebuilt on each read from dataPath, always with the ACE 12.0 OLE DB provider.
                 return
-                        @"Provider=Microsoft.ACE.OLEDB.12.0; Data Source=" + this.datapatch;
+                        @"Provider=Microsoft.ACE.OLEDB.12.0; Data Source=" + this.dataPath;
             }
         }
 
