@@ -102,9 +102,8 @@ namespace DatabaseLayer {
         /// <returns>弱类型的DataSet集</returns>
         public DataSet GetDataSet(string Commandtext)
         {
-            string strcommand = Commandtext;
             this.Open();
-            OleDbDataAdapter MyAdapter = new OleDbDataAdapter(strcommand, MyConnection);
+            OleDbDataAdapter MyAdapter = new OleDbDataAdapter(Commandtext, MyConnection);
             OleDbCommandBuilder MyBuilder = new OleDbCommandBuilder(MyAdapter);
             DataSet MyDataSet = new DataSet();
             // The adapter is given an open connection, so Fill leaves it open and Close below
@@ -121,9 +120,8 @@ namespace DatabaseLayer {
         /// <returns>弱类型的DataTable表</returns>
         public DataTable GetDataTable(string Commandtext)
         {
-            string strcommand = Commandtext;
             this.Open();
-            OleDbDataAdapter MyAdapter = new OleDbDataAdapter(strcommand, MyConnection);
+            OleDbDataAdapter MyAdapter = new OleDbDataAdapter(Commandtext, MyConnection);
             OleDbCommandBuilder MyBuilder = new OleDbCommandBuilder(MyAdapter);
             DataSet MyDataSet = new DataSet();
             MyAdapter.Fill(MyDataSet);
@@ -169,8 +167,7 @@ namespace DatabaseLayer {
             else
             {
                 //得到查找列的值
-                string strOutput = MyRow[strColumnName].ToString();
-                return strOutput;
+                return MyRow[strColumnName].ToString();
             }
 
         }
@@ -327,9 +324,8 @@ namespace DatabaseLayer {
         {
 
             OleDbCommand cmd = new OleDbCommand(sql, this.MyConnection);
-            OleDbParameter[] parameters = para;
             // OLE DB binds parameters by position, so their order must match the ? marks in sql.
-            cmd.Parameters.AddRange(parameters);
+            cmd.Parameters.AddRange(para);
             if (cmd.Connection.State == ConnectionState.Closed)
             {
                 cmd.Connection.Open();
